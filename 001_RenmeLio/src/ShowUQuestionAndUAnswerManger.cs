@@ -1,0 +1,20 @@
+using MelvaRix;
+using BrariVio;
+
+namespace RenmeLio
+{
+    public class ShowUQuestionAndUAnswerManger
+    {
+        private LosePassWordService losepass = new LosePassWordService();
+
+        public X_Users ShowQuestionAndAnswer(string uname)
+        {
+            X_Users xusers = new X_Users();
+            xusers.Upass = losepass.GetUQuestionAndUAnswer(uname).Upass.ToString();
+            xusers.Uquestion = losepass.GetUQuestionAndUAnswer(uname).Uquestion.ToString();
+            xusers.Uanswer = losepass.GetUQuestionAndUAnswer(uname).Uanswer.ToString();
+            return xusers;
+        }
+
+    }
+}
