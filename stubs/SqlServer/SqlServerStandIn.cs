@@ -192,14 +192,14 @@ namespace SqlServer
         private static byte[] Rpc(byte[] message)
         {
             BinaryReader r = new BinaryReader(new MemoryStream(message));
-            r.ReadBytes(r.ReadInt32() - 4);
+            r.ReadBytes(r.ReadInt32() - 4); // ALL_HEADERS
             string name = Encoding.Unicode.GetString(r.ReadBytes(r.ReadUInt16() * 2));
-            r.ReadUInt16();
+            r.ReadUInt16(); // option flags
             Dictionary<string, object> values = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
             while (r.BaseStream.Position < r.BaseStream.Length)
             {
                 string parameter = Encoding.Unicode.GetString(r.ReadBytes(r.ReadByte() * 2));
-                r.ReadByte();
+                r.ReadByte(); // status
                 values[parameter] = ReadValue(r);
             }
 
