@@ -67,6 +67,7 @@ namespace Tests
             Assert.Equal("mima", user.Upass);
             Assert.Equal("我的小学？", user.Uquestion);
             Assert.Equal("实验小学", user.Uanswer);
+            Assert.Null(new ShowUQuestionAndUAnswerManger().ShowQuestionAndAnswer("nobody").Upass);
         }
 
         [Fact]
@@ -74,6 +75,7 @@ namespace Tests
         {
             string neirong = "明天一起吃饭吧。" + new string('长', 5000);
             Assert.Equal(neirong, new ShowMessageManger().ShowMessage(standIn.Send(neirong)).Mneirong);
+            Assert.Null(new ShowMessageManger().ShowMessage(0).Mneirong);
         }
 
         [Fact]

@@ -10,7 +10,7 @@ namespace RenmeLio
         private X_Message xmessage = new X_Message();
         public X_Message ShowMessage(int m_id)
         {
-            xmessage.Mneirong=showmessage.ShowMessageWelberel(m_id).Mneirong.ToString();
+            xmessage.Mneirong=showmessage.ShowMessageWelberel(m_id).Mneirong;
             return xmessage;
         }
     }

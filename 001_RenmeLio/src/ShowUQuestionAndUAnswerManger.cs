@@ -10,9 +10,9 @@ namespace RenmeLio
         public X_Users ShowQuestionAndAnswer(string uname)
         {
             X_Users xusers = new X_Users();
-            xusers.Upass = losepass.GetUQuestionAndUAnswer(uname).Upass.ToString();
-            xusers.Uquestion = losepass.GetUQuestionAndUAnswer(uname).Uquestion.ToString();
-            xusers.Uanswer = losepass.GetUQuestionAndUAnswer(uname).Uanswer.ToString();
+            xusers.Upass = losepass.GetUQuestionAndUAnswer(uname).Upass;
+            xusers.Uquestion = losepass.GetUQuestionAndUAnswer(uname).Uquestion;
+            xusers.Uanswer = losepass.GetUQuestionAndUAnswer(uname).Uanswer;
             return xusers;
         }
 
