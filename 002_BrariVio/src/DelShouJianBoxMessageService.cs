@@ -15,7 +15,7 @@ namespace BrariVio
        {
            X_Message xm = new X_Message();
 
-           SqlConnection conn = new SqlConnection(SqlConn);
+           using SqlConnection conn = new SqlConnection(SqlConn);
 
            SqlCommand cmd = new SqlCommand("dbo.WelberelMessage_DelShouJianBoxMessage",conn);
            cmd.CommandType = System.Data.CommandType.StoredProcedure;

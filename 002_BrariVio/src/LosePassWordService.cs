@@ -16,7 +16,7 @@ namespace BrariVio
         {
             X_Users xUsers = new X_Users();
 
-            SqlConnection conn = new SqlConnection(SqlConn);
+            using SqlConnection conn = new SqlConnection(SqlConn);
 
             SqlCommand cmd = new SqlCommand("dbo.WelberelMessage_LosePassWord",conn);
             cmd.CommandType = System.Data.CommandType.StoredProcedure;

@@ -14,7 +14,7 @@ namespace BrariVio
         /// </summary>
         public X_Users SearchUName(string uname)
         {
-            SqlConnection conn = new SqlConnection(SqlConn);
+            using SqlConnection conn = new SqlConnection(SqlConn);
 
             SqlCommand cmd = new SqlCommand("dbo.WelberelMessage_SearchUName",conn);
             cmd.CommandType = System.Data.CommandType.StoredProcedure;
