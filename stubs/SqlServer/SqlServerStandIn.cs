@@ -1,6 +1,6 @@
 // A stand-in for SQL Server, for machines that have none. It speaks just enough TDS 7.4 on
 // the loopback for System.Data.SqlClient to call the stored procedures of the project's script
-// 002_BrariVio/WelberelMessage.sql, and runs their bodies on one in-memory SQLite database.
+// BrariVio/WelberelMessage.sql, and runs their bodies on one in-memory SQLite database.
 // No SQL batches, no TLS, no login checks.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
--- Tables and stored procedures that the data layer (002_BrariVio) calls.
+-- Tables and stored procedures that the data layer (BrariVio) calls.
 
 CREATE TABLE dbo.X_Users
 (
