@@ -11,7 +11,7 @@ namespace BrariVio
        /// <summary>
        /// 删除发件箱
        /// </summary>
-       public X_Message DelShouJianXiang(string m_id)
+       public X_Message DelFaJianXiang(string m_id)
        {
            X_Message xm = new X_Message();
 

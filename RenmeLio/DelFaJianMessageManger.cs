@@ -10,7 +10,7 @@ namespace RenmeLio
 
         public bool DelFaJianMessOk(String m_id)
         {
-            int ok = delfajianboxmessage.DelShouJianXiang(m_id).Ok;
+            int ok = delfajianboxmessage.DelFaJianXiang(m_id).Ok;
             if (ok == 1)
             {
                 return true;
